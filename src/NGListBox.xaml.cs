@@ -1,0 +1,148 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using NGSolutionGlobals;
+
+namespace NGCompositeControls
+{
+    /// <summary>
+    /// Partial class of NGListBox
+    /// contains local functions():void, ResetToDefault():void, LocalFunctions():void,RaiseDynamicRoutedEvent():void, 
+    /// lstDisplayValues_SelectionChanged():void, CurrentObjectPropertyChanged():void, constructor NGListBox()
+    /// Members declared: CurrentObjectProperty
+    /// </summary>
+    public partial class NGListBox : UserControl
+    {
+
+        #region members declaration
+
+        /// <summary>
+        /// DependencyProperty to hold set or change parameter's details
+        /// </summary>
+        public static readonly DependencyProperty CurrentObjectProperty = DependencyProperty.Register(
+            "CurrentObject", typeof(Parameter), typeof(NGListBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.None,
+                new PropertyChangedCallback(CurrentObjectPropertyChanged)));
+
+        #endregion
+
+        #region constructor
+
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="CreatingObject">Parameter to Load</param>
+        public NGListBox(ref Parameter CreatingObject)
+        {
+            InitializeComponent();
+            // The callback fills the list, so InitializeComponent has to create the list box
+            // before this line.
+            this.CurrentObject = CreatingObject;
+            // Insert code required on object creation below this point.
+        }
+
+        #endregion
+
+        #region local functions
+
+        /// <summary>
+        /// UpdateDisplayValue...
+        /// </summary>
+        /// <param name="Value">system value</param>
+        public void UpdateDisplayValue(string Value)
+        {
+            this.lstDisplayValues.SelectedIndex = Convert.ToInt32(Value);
+        }
+
+        /// <summary>
+        /// DependencyProperty object
+        /// </summary>
+        public Parameter CurrentObject
+        {
+            get
+            {
+                return (Parameter)GetValue(CurrentObjectProperty);
+            }
+            set
+            {
+                SetValue(CurrentObjectProperty, value);
+            }
+        }
+
+
+        /// <summary>
+        /// Call back function for dependency property
+        /// </summary>
+        /// <param name="depObj">Dependency Object</param>
+        /// <param name="e">RoutedPropertyChangArgs</param>
+        private static void CurrentObjectPropertyChanged(DependencyObject depObj,
+           DependencyPropertyChangedEventArgs e)
+        {
+            // Items are appended and never cleared, so giving the control a second parameter adds
+            // its values after the old ones.
+            int loopcount = 0;
+            NGListBox CurrentNGListBox = depObj as NGListBox;
+            if (CurrentNGListBox != null)
+            {
+                CurrentNGListBox.tbkElementLabel.Text = CurrentNGListBox.CurrentObject.Title;
+                if (CurrentNGListBox.CurrentObject.Description.Trim().Length != 0)
+                {
+                    CurrentNGListBox.lstDisplayValues.ToolTip = CurrentNGListBox.CurrentObject.Description;
+                }
+                else
+                {
+                    CurrentNGListBox.lstDisplayValues.ToolTip = null;
+                }
+                foreach (ParameterValue ParameterValues in CurrentNGListBox.CurrentObject.ParaValues.Values)
+                {
+                    // The list holds ParameterValue objects themselves rather than captions as in
+                    // NGComboBox, so what each row shows depends on ParameterValue's text form.
+                    CurrentNGListBox.lstDisplayValues.Items.Add(ParameterValues);
+                    // If several values match, the last match becomes the selection.
+                    if (CurrentNGListBox.CurrentObject.CurrentValue.Value == ParameterValues.Value)
+                    {
+                        CurrentNGListBox.lstDisplayValues.SelectedIndex = loopcount;
+                    }
+                    loopcount++;
+                }
+            }
+        }
+
+        /// <summary>
+        /// lstDisplayValues_SelectionChanged
+        /// </summary>
+        /// <param name="sender">Dependency Object</param>
+        /// <param name="e">Selection Changed Event Arguments</param>
+        private void lstDisplayValues_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+        }
+
+
+
+        /// <summary>
+        /// Reset to default value...
+        /// </summary>
+        public void ResetToDefault()
+        {
+            // Takes the default value as a row position; text that is not a number throws before
+            // the current value is reset.
+            this.lstDisplayValues.SelectedIndex = Convert.ToInt32(CurrentObject.DefaultValue.Value);
+            CurrentObject.SetCurrentValue(CurrentObject.DefaultValue);
+        }
+
+
+        /// <summary>
+        /// RaiseDynamicRoutedEvent...
+        /// </summary>
+        /// <param name="OldValue">Old Value</param>
+        /// <param name="NewValue">New Value</param>
+        private void RaiseDynamicRoutedEvent(string OldValue, string NewValue)
+        {
+        }
+
+        #endregion
+
+
+    }
+}
