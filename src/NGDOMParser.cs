@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Media;
 using NGSolutionGlobals;
-using NGSolutionGlobals.attach;
 namespace NGCompositeControls
 {
     /// <summary>
