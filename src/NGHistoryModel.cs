@@ -92,9 +92,7 @@ namespace NGCompositeControls
         /// <returns>HistoryItem - next history event </returns>
         public HistoryItem RedoRequest()
         {
-            // CarrotIndex equal to Count passes this check, and the indexer then throws
-            // ArgumentOutOfRangeException.
-            if (this.CarrotIndex > this.HistoryStack.Count)
+            if (this.CarrotIndex >= this.HistoryStack.Count)
             {
                 return null;
             }

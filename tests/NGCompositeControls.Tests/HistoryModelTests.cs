@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using NGCompositeControls;
 using NGSolutionGlobals;
 using Xunit;
@@ -34,6 +35,47 @@ namespace NGCompositeControls.Tests
             HistoryItem redone = history.RedoRequest();
             Assert.Same(third, redone);
             Assert.False(redone.CanRedo);
+        }
+
+        [Fact]
+        public void RedoPastTheNewestItemGivesNull()
+        {
+            HistoryModel history = new HistoryModel();
+            history.AddNewHistory(NewItem("1", "0"));
+            history.AddNewHistory(NewItem("2", "1"));
+            history.AddNewHistory(NewItem("3", "2"));
+            history.UndoRequest();
+            history.UndoRequest();
+            history.RedoRequest();
+            history.RedoRequest();
+
+            Assert.Null(history.RedoRequest());
+        }
+
+        [Fact]
+        public void UndoPastTheOldestItemGivesNull()
+        {
+            HistoryModel history = new HistoryModel();
+            history.AddNewHistory(NewItem("1", "0"));
+            history.AddNewHistory(NewItem("2", "1"));
+            history.UndoRequest();
+
+            Assert.Null(history.UndoRequest());
+        }
+
+        [Fact]
+        public void CleanHistoryCapRemovesTheItemsAfterTheIndex()
+        {
+            HistoryModel history = new HistoryModel();
+            HistoryItem first = NewItem("1", "0");
+            history.AddNewHistory(first);
+            history.AddNewHistory(NewItem("2", "1"));
+            List<HistoryItem> stack = history.AddNewHistory(NewItem("3", "2"));
+            history.UndoRequest();
+
+            history.CleanHistoryCap();
+
+            Assert.Equal(new[] { first }, stack);
         }
     }
 }
