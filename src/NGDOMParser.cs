@@ -423,8 +423,8 @@ namespace NGCompositeControls
                     //Now parse everything inside the group into the new container
                     DOMParser(paraValue.DependentGroup.Items, ref leftRightContainer);
                 }
-                // Options are numbered only for RADIOLIST and COMBO; other UI types add no options
-                // and only TICK receives dependent panels.
+                // Options are numbered for RADIOLIST, COMBO and COMBOEDIT; dependent panels go to
+                // those and to TICK and TICKEX.
                 if ((parameter.Item as Parameter).UIType.ToUpper() == "RADIOLIST")
                 {
                     (elementObj as NGRadioList).AddRadioOption(paraValue, valueCounter++);
@@ -433,7 +433,7 @@ namespace NGCompositeControls
                         (elementObj as NGRadioList).LoadDependetns(leftRightContainer, paraValue.Caption);
                     }
                 }
-                else if ((parameter.Item as Parameter).UIType.ToUpper() == "COMBO")
+                else if ((parameter.Item as Parameter).UIType.ToUpper() == "COMBO" || (parameter.Item as Parameter).UIType.ToUpper() == "COMBOEDIT")
                 {
                     (elementObj as NGComboBox).AddComboOption(paraValue, valueCounter++);
 
@@ -448,6 +448,13 @@ namespace NGCompositeControls
                     if (leftRightContainer != null)
                     {
                         (elementObj as NGCheckBoxStandard).LoadDependetns(leftRightContainer, paraValue.Value);
+                    }
+                }
+                else if ((parameter.Item as Parameter).UIType.ToUpper() == "TICKEX")
+                {
+                    if (leftRightContainer != null)
+                    {
+                        (elementObj as NGCheckBoxExtended).LoadDependetns(leftRightContainer, paraValue.Value);
                     }
                 }
 

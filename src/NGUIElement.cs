@@ -182,20 +182,12 @@ namespace NGCompositeControls
 
         public void CreateHeader(ParameterItem header, ref StackPanel container)
         {
-            TextBlock tbkHeader = new TextBlock();
-            tbkHeader.Text = "<header>";
-            container.Children.Add(tbkHeader);
-            // Clearing the local leaves the text block in the container.
-            tbkHeader = null;
-            
+            container.Children.Add(this.CreateHeader(header.Item as string));
         }
 
         public void CreateParagraph(ParameterItem paragraph, ref StackPanel container)
         {
-            TextBlock tbkHeader = new TextBlock();
-            tbkHeader.Text = "<paragraph>";
-            container.Children.Add(tbkHeader);
-            tbkHeader = null;
+            container.Children.Add(this.CreateParagraph(paragraph.Item as string));
         }
 
         private void GenerateEventHandlers()
