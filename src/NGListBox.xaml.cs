@@ -116,6 +116,11 @@ namespace NGCompositeControls
         /// <param name="e">Selection Changed Event Arguments</param>
         private void lstDisplayValues_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            ParameterValue pickedValue = this.lstDisplayValues.SelectedItem as ParameterValue;
+            if (pickedValue != null)
+            {
+                RaiseDynamicRoutedEvent(CurrentObject.CurrentValue.Value, pickedValue.Value);
+            }
         }
 
 
@@ -139,6 +144,12 @@ namespace NGCompositeControls
         /// <param name="NewValue">New Value</param>
         private void RaiseDynamicRoutedEvent(string OldValue, string NewValue)
         {
+            NGDynamicRoutedEventArgs args = new NGDynamicRoutedEventArgs();
+            args.NewValue = NewValue;
+            args.PreviousValue = OldValue;
+            args.ParamID = this.CurrentObject.ID;
+            args.RoutedEvent = MasterDynamicEvents.PrimaryRoutedEvent;
+            this.RaiseEvent(args);
         }
 
         #endregion

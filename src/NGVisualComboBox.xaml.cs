@@ -19,13 +19,11 @@ namespace NGCompositeControls
         }
 
         /// <summary>
-        /// Adds the caption as item 0 and selects it, which collapses every section panel. An empty
-        /// panel goes into the section list with it.
+        /// Adds the caption as item 0 and selects it, which collapses every section panel.
         /// </summary>
         public void SetDeafultCaption(string caption)
         {
             comDisplayValues.Items.Add(caption);
-            spVisualComboBoxItems.Children.Add(new StackPanel());
             comDisplayValues.SelectedIndex = 0;
         }
 
@@ -219,8 +217,8 @@ namespace NGCompositeControls
         }
 
         /// <summary>
-        /// Unchecks each NGCheckBoxStandard found in nested StackPanels. Expander content is not
-        /// entered.
+        /// Checks each NGCheckBoxStandard found in nested StackPanels when isEnabled, and unchecks it
+        /// otherwise. Expander content is not entered.
         /// </summary>
         private void ToggleTicks(StackPanel container, bool isEnabled)
         {
@@ -229,13 +227,23 @@ namespace NGCompositeControls
                 if (container.Children[i].GetType().ToString().EndsWith("StackPanel"))
                 {
                     ToggleTicks(container.Children[i] as StackPanel, isEnabled);
-                    // At the top level, i is the section index, so the section's caption is
-                    // refreshed after its ticks are cleared.
-                    RefreshFactoryDefaultStatus(i);
+                    // Only at the top level is i a section index, so only there is the section's
+                    // caption refreshed after its ticks change.
+                    if (container == spVisualComboBoxItems)
+                    {
+                        RefreshFactoryDefaultStatus(i);
+                    }
                 }
                 else if (container.Children[i].GetType().ToString().EndsWith("NGCompositeControls.NGCheckBoxStandard"))
                 {
-                    (container.Children[i] as NGCheckBoxStandard).Uncheck();
+                    if (isEnabled)
+                    {
+                        (container.Children[i] as NGCheckBoxStandard).Check();
+                    }
+                    else
+                    {
+                        (container.Children[i] as NGCheckBoxStandard).Uncheck();
+                    }
                 }
             }
         }
