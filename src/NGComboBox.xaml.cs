@@ -136,9 +136,9 @@ namespace NGCompositeControls
         /// <param name="caption">caption of dependent...</param>
         public void LoadDependetns(StackPanel dependents, string caption)
         {
-            // Needs an item to be selected already, so options must be added before dependents are
-            // loaded.
-            if (caption != comDisplayValues.SelectedItem.ToString())
+            // With nothing selected yet the panel belongs to an option before the current one, so it
+            // starts collapsed; selecting the current option later sets every panel's visibility.
+            if (comDisplayValues.SelectedItem == null || caption != comDisplayValues.SelectedItem.ToString())
             {
                 dependents.Visibility = Visibility.Collapsed;
             }

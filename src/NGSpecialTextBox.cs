@@ -215,8 +215,8 @@ namespace NGCompositeControls
                     }
 
                     // Starts from the plain selection text. Each fully selected tag is then
-                    // written over the first space still left in it, so tags are matched to spaces
-                    // in document order.
+                    // written over the first space after the previous tag's place, so tags are
+                    // matched to spaces in document order.
                     strMessage = string.Copy(rtb.Selection.Text).Replace("\r\n", "");
             
                     //Check for all the Inlines
@@ -232,16 +232,16 @@ namespace NGCompositeControls
 
                             if (s.Length > 0)
                             {
-                                // startIdx is always 0 here, so this index is also the index in
-                                // the whole string. Example: "AB C" with a selected tag holding a
-                                // tab becomes "AB\tC".
-                                startIdx = strMessage.Substring(startIdx, strMessage.Length - startIdx).IndexOf(" ");
-                                if (startIdx >= 0)
+                                // The search goes on after the last tag written, so a Space
+                                // tag's own space is not taken again. Example: "A B C" with a
+                                // Space tag and then a tab tag becomes "A B\tC".
+                                int spaceIdx = strMessage.IndexOf(" ", startIdx);
+                                if (spaceIdx >= 0)
                                 {
-                                    strMessage = strMessage.Substring(0, startIdx) + s + strMessage.Substring(startIdx + 1, strMessage.Length - 1 - startIdx);
+                                    strMessage = strMessage.Substring(0, spaceIdx) + s + strMessage.Substring(spaceIdx + 1, strMessage.Length - 1 - spaceIdx);
+                                    startIdx = spaceIdx + s.Length;
                                 }
                             }
-                            startIdx = 0;
                         }
                     }
 

@@ -213,7 +213,10 @@ namespace NGCompositeControls
         
         public void EnableAllCheckBoxes()
         {
+            // Setting ticks rewrites captions too, so the selection is put back the same way.
+            int selectedIndex = comDisplayValues.SelectedIndex;
             ToggleTicks(spVisualComboBoxItems, true);
+            comDisplayValues.SelectedIndex = selectedIndex;
         }
 
         /// <summary>

@@ -123,12 +123,12 @@ namespace NGCompositeControls
 
         /// <summary>
         /// Each dependent panel is keyed by its ToolTip, which must equal the caption of the radio
-        /// button that shows it. The panel starts collapsed when an option is selected and its
-        /// caption differs.
+        /// button that shows it. The panel starts collapsed when no option is selected yet, since it
+        /// then belongs to an option before the current one, or when the selected caption differs.
         /// </summary>
         public void LoadDependetns(StackPanel dependents, string caption)
         {
-            if (SelectedIndex >= 0 && caption != ((icontRadioContainer.Items[SelectedIndex] as NGRadioButtonEmbedded).Content.ToString()))
+            if (SelectedIndex < 0 || caption != ((icontRadioContainer.Items[SelectedIndex] as NGRadioButtonEmbedded).Content.ToString()))
             {
                 dependents.Visibility = Visibility.Collapsed;
             }
