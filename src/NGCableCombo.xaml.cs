@@ -123,9 +123,12 @@ namespace NGCompositeControls
         void cbItem_SelectCable(string groupname, string title)
         {
             // The panel is hidden before subscribers run, so a handler that reopens it keeps it
-            // open.
+            // open. With no subscriber the pick only hides the panel.
             wpCableImages.Visibility = Visibility.Hidden;
-            _selectCable(groupname, title);
+            if (_selectCable != null)
+            {
+                _selectCable(groupname, title);
+            }
         }
 
         /// <summary>

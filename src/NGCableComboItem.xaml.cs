@@ -61,6 +61,7 @@ namespace NGCompositeControls
             // Raising the event with no subscriber throws, so an owner must subscribe before the
             // user can click.
             SelectCable(_GroupName, tbkCaption.Text);
+            _IsMousePressed = false;
             this.Opacity = 0.7;
             // A chosen item stays greyed and unclickable until the owner re-enables it.
             this.IsEnabled = false;

@@ -45,8 +45,8 @@ namespace NGCompositeControls
         }
 
         /// <summary>
-        /// Runs once; cables already configured in the scanner are greyed out in the picker. The
-        /// scanner must be set before the control loads.
+        /// Runs once; cables already configured in the scanner are greyed out in the picker, which
+        /// knows them by title. The scanner must be set before the control loads.
         /// </summary>
         private void NGCableTab_Loaded(object sender, RoutedEventArgs e)
         {
@@ -54,7 +54,7 @@ namespace NGCompositeControls
             {
                 foreach (string item in _DOMScannerObj.ConfiguredCables.Values)
                 {
-                    if (item != "") { ucNGCableCombo.DisbaleItem(item); }
+                    if (_Cables.ContainsKey(item)) { ucNGCableCombo.DisbaleItem(_Cables[item]); }
                 }
                 
                 _IsLoaded = true;
