@@ -157,9 +157,12 @@ namespace NGCompositeControls
             if (_IsSelectionSet) // Prevent auto selection upon loading
             {
                 ResetBoundaries();
-                // Only the first spinner is set; the second follows it through
-                // spnDisplayValue1_ValueChanged, which copies the value while index 2 is selected.
-                _NGRangeBoxLength1.UpdateDisplayValue(_NGRangeBoxLength1.CurrentObject.SpinnerMin.ToString());
+                // One length must be at least 1, as in SetSelection, or it reads back as any length.
+                _NGRangeBoxLength1.spnDisplayValue.LowerRange = 1;
+                // Both spinners are set, since a first spinner that already holds the value raises
+                // no ValueChanged; later the second follows it through spnDisplayValue1_ValueChanged.
+                _NGRangeBoxLength1.UpdateDisplayValue(Math.Max(1, _NGRangeBoxLength1.CurrentObject.SpinnerMin).ToString());
+                _NGRangeBoxLength2.UpdateDisplayValue(_NGRangeBoxLength1.spnDisplayValue.Value.ToString());
             }
         }
 
