@@ -13,7 +13,9 @@ namespace NGCompositeControls
         {
             InitializeComponent();
 
-            StartAnimation();
+            // Starts hidden like NGBusyIndicator, since IsBusy starts false; setting it to true
+            // starts the animation.
+            this.Visibility = System.Windows.Visibility.Hidden;
         }
 
         #endregion Constructor
@@ -69,8 +71,7 @@ namespace NGCompositeControls
                 new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.None, IsBusyPropertyChanged));
 
        /// <summary>
-       /// IsBusy defaults to false, but the constructor already starts the animation, so the
-       /// spinner stays visible until IsBusy is set to true and then back to false.
+       /// Each change of IsBusy starts or stops the animation and sets the visibility and tooltip.
        /// </summary>
        private static void IsBusyPropertyChanged(DependencyObject depObj, DependencyPropertyChangedEventArgs e)
        {
