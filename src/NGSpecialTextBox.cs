@@ -187,9 +187,7 @@ namespace NGCompositeControls
         /// </summary>
         static string GetSelectedInlines(NGSpecialTextBox rtb)
         {
-            //Prepare the index of start
             String strMessage = string.Empty;
-            int startIdx = 0;
 
             if (rtb.Content != null && rtb.Document.Blocks.FirstBlock != null)
             {
@@ -214,9 +212,9 @@ namespace NGCompositeControls
                         }                            
                     }
 
-                    // Starts from the plain selection text. Each fully selected tag is then
-                    // written over the first space after the previous tag's place, so tags are
-                    // matched to spaces in document order.
+                    // Starts from the plain selection text, where each tag reads as a space. Each
+                    // fully selected tag is then written over its own space, found by the length
+                    // of the selected text before the tag.
                     strMessage = string.Copy(rtb.Selection.Text).Replace("\r\n", "");
             
                     //Check for all the Inlines
@@ -232,14 +230,14 @@ namespace NGCompositeControls
 
                             if (s.Length > 0)
                             {
-                                // The search goes on after the last tag written, so a Space
-                                // tag's own space is not taken again. Example: "A B C" with a
-                                // Space tag and then a tab tag becomes "A B\tC".
-                                int spaceIdx = strMessage.IndexOf(" ", startIdx);
-                                if (spaceIdx >= 0)
+                                // A tag holds one character, so the text before it keeps its
+                                // length, and spaces typed as text are left alone. Example: text
+                                // "A B", a Space tag, text "C", a tab tag and "D" becomes
+                                // "A B C\tD".
+                                int spaceIdx = new TextRange(rtb.Selection.Start, inline.ElementStart).Text.Replace("\r\n", "").Length;
+                                if (spaceIdx < strMessage.Length)
                                 {
                                     strMessage = strMessage.Substring(0, spaceIdx) + s + strMessage.Substring(spaceIdx + 1, strMessage.Length - 1 - spaceIdx);
-                                    startIdx = spaceIdx + s.Length;
                                 }
                             }
                         }
@@ -336,7 +334,7 @@ namespace NGCompositeControls
             string data = String.Empty;
             bool specialStringReconized = false;
             bool croppedByNullTerminator = false;
-            if (stb == null)
+            if (stb == null || stb.IsReadOnly == true)
                 return;
 
             // Nothing happens when the clipboard holds no text.
@@ -417,11 +415,11 @@ namespace NGCompositeControls
             {
                 tp = stb.CaretPosition.GetPositionAtOffset(0, LogicalDirection.Forward);
                 // Text is cut to the room left before MaxLength. With the default MaxLength of 0
-                // an empty box takes nothing.
+                // an empty box takes nothing, and neither does a box already past MaxLength.
                 if (data.Length < (int)(stb.MaxLength - stb.RawData.Length))
                     stb.CaretPosition.InsertTextInRun(data);
                 else
-                    stb.CaretPosition.InsertTextInRun(data.Substring(0, (int)(stb.MaxLength - stb.RawData.Length)));
+                    stb.CaretPosition.InsertTextInRun(data.Substring(0, Math.Max(0, (int)(stb.MaxLength - stb.RawData.Length))));
 
                 stb.CaretPosition = tp;
             }
@@ -454,8 +452,8 @@ namespace NGCompositeControls
         /// </summary>
         private void NGSpecialTextBox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            //if tab , return, space
-            if(e.Key.ToString().Equals("Tab") || e.Key.ToString().Equals("Return") || e.Key.ToString().Equals("Space"))
+            //if tab , return, space; a read-only box takes no tags, as it takes no paste
+            if(!this.IsReadOnly && (e.Key.ToString().Equals("Tab") || e.Key.ToString().Equals("Return") || e.Key.ToString().Equals("Space")))
             {
                 // The limit is tested by equality and only with an empty selection, since the
                 // insert first deletes a selected range.
