@@ -103,8 +103,8 @@ namespace NGCompositeControls
                 {
                     CurrentNGComboBox.comDisplayValues.ToolTip = null;
                 }
-                // The inline help only ever becomes visible here; a later empty InlineInfo does
-                // not hide it again.
+                // The inline help is hidden first, so a later empty InlineInfo hides it again.
+                CurrentNGComboBox.tbkInlineHelp.Visibility = Visibility.Collapsed;
                 if ((CurrentNGComboBox.CurrentObject.InlineInfo != null) && (CurrentNGComboBox.CurrentObject.InlineInfo.Trim().Length > 0))
                 {
                     CurrentNGComboBox.tbkInlineHelp.Visibility = Visibility.Visible;
@@ -191,8 +191,9 @@ namespace NGCompositeControls
                 // The copy keeps the dictionary's Values order, which has to match the order the
                 // options were added to the combo for SelectedIndex to line up.
                 CurrentObject.ParaValues.Values.CopyTo(pValues, 0);
-                //Send the previous and the selected value to raise the dynamic event
-                RaiseDynamicRoutedEvent(pValues[index].Value, pValues[comDisplayValues.SelectedIndex].Value);
+                //Send the previous and the selected value to raise the dynamic event. The previous
+                //value is CurrentValue itself, so one that matches no option is reported as it is.
+                RaiseDynamicRoutedEvent(CurrentObject.CurrentValue.Value, pValues[comDisplayValues.SelectedIndex].Value);
                 if (CurrentObject.DefaultValue.Value == CurrentObject.CurrentValue.Value)
                 {
                     tbkElementLabel.Text = CurrentObject.Title;
@@ -209,9 +210,9 @@ namespace NGCompositeControls
         /// </summary>
         public void ResetToDefault()
         {
-            // Takes the default value as a list position; a default of "1" selects the second
-            // option.
-            this.comDisplayValues.SelectedIndex = Convert.ToInt32(CurrentObject.DefaultValue.Value);
+            // The default value is a system value, so the option at its key's position is selected,
+            // as NGDOMParser does for the current value.
+            this.comDisplayValues.SelectedIndex = new List<string>(CurrentObject.ParaValues.Keys).IndexOf(CurrentObject.DefaultValue.Value);
             CurrentObject.SetCurrentValue(CurrentObject.DefaultValue);
         }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
@@ -52,7 +53,8 @@ namespace NGCompositeControls
         /// <param name="Value">system value</param>
         public void UpdateDisplayValue(string Value)
         {
-            this.lstDisplayValues.SelectedIndex = Convert.ToInt32(Value);
+            // Rows follow the order of ParaValues, whose keys are the system values.
+            this.lstDisplayValues.SelectedIndex = new List<string>(CurrentObject.ParaValues.Keys).IndexOf(Value);
         }
 
         /// <summary>
@@ -79,12 +81,12 @@ namespace NGCompositeControls
         private static void CurrentObjectPropertyChanged(DependencyObject depObj,
            DependencyPropertyChangedEventArgs e)
         {
-            // Items are appended and never cleared, so giving the control a second parameter adds
-            // its values after the old ones.
+            // The rows of an earlier parameter are cleared before the new values are added.
             int loopcount = 0;
             NGListBox CurrentNGListBox = depObj as NGListBox;
             if (CurrentNGListBox != null)
             {
+                CurrentNGListBox.lstDisplayValues.Items.Clear();
                 CurrentNGListBox.tbkElementLabel.Text = CurrentNGListBox.CurrentObject.Title;
                 if (CurrentNGListBox.CurrentObject.Description.Trim().Length != 0)
                 {
@@ -130,9 +132,8 @@ namespace NGCompositeControls
         /// </summary>
         public void ResetToDefault()
         {
-            // Takes the default value as a row position; text that is not a number throws before
-            // the current value is reset.
-            this.lstDisplayValues.SelectedIndex = Convert.ToInt32(CurrentObject.DefaultValue.Value);
+            // The default value is a system value, so the row at its key's position is selected.
+            this.lstDisplayValues.SelectedIndex = new List<string>(CurrentObject.ParaValues.Keys).IndexOf(CurrentObject.DefaultValue.Value);
             CurrentObject.SetCurrentValue(CurrentObject.DefaultValue);
         }
 

@@ -24,14 +24,14 @@ namespace NGCompositeControls
         }
 
         /// <summary>
-        /// Value is matched against each button's Tag, the option index given to AddRadioOption,
-        /// not against the option's stored value. A non-numeric Value throws FormatException.
+        /// Value is the system value, as NGDOMParser passes it, and is matched against each
+        /// button's stored option value.
         /// </summary>
         public void UpdateDisplayValue(string Value)
         {
             foreach (NGRadioButtonEmbedded item in icontRadioContainer.Items)
             {
-               if (Convert.ToInt32(item.Tag)== Convert.ToInt32(Value))
+               if (item.StoredItem.Value == Value)
                {
                    item.IsChecked = true;
                    break;
@@ -202,8 +202,8 @@ namespace NGCompositeControls
             }
             
 
-            // This must run before the event is raised, because the old value is read from
-            // CurrentValue and listeners may change it.
+            // The old value is read from CurrentValue before the event is raised, because
+            // listeners may change it.
             foreach (ParameterValue item in CurrentObject.ParaValues.Values)
             {
                 groupCount++;
@@ -220,7 +220,9 @@ namespace NGCompositeControls
                 // Tag indexes line up with these positions.
                 CurrentObject.ParaValues.Values.CopyTo(TempValues, 0);
 
-                RaiseDynamicRoutedEvent(TempValues[groupCount].Value, TempValues[this.SelectedIndex].Value);
+                // The old value is CurrentValue itself, so one that matches no option is reported
+                // as it is rather than as the last option.
+                RaiseDynamicRoutedEvent(CurrentObject.CurrentValue.Value, TempValues[this.SelectedIndex].Value);
 
                 if (CurrentObject.DefaultValue.Value == CurrentObject.CurrentValue.Value)
                 {
@@ -242,19 +244,20 @@ namespace NGCompositeControls
 
         public void ResetToDefault()
         {
-            // The default value is compared to Tags, so it must be a numeric option index.
-            // Checking that button raises the change event again.
-            int DefaultValue = System.Convert.ToInt32(CurrentObject.DefaultValue.Value);
-            CurrentObject.SetCurrentValue(CurrentObject.DefaultValue);
+            // The default value is matched against each button's stored option value. Checking
+            // that button raises the change event while CurrentValue still holds the old value,
+            // so the event reports it as the previous value; the default is stored after.
+            string DefaultValue = CurrentObject.DefaultValue.Value;
 
             foreach (NGRadioButtonEmbedded item in icontRadioContainer.Items)
             {
-                if (Convert.ToInt32(item.Tag) == DefaultValue)
+                if (item.StoredItem.Value == DefaultValue)
                 {
                     item.IsChecked = true;
                     break;
                 }
             }
+            CurrentObject.SetCurrentValue(CurrentObject.DefaultValue);
             
         }
 
