@@ -70,8 +70,9 @@ namespace NGCompositeControls
                 else
                     ngCheckBoxStandard.chkDisplayValue.ToolTip = null;
 
-                // Inline help is only ever shown here and never hidden again, so a later object
-                // without InlineInfo leaves the earlier text visible.
+                // Inline help is hidden first, so a later object without InlineInfo does not leave
+                // the earlier text visible.
+                ngCheckBoxStandard.tbkInlineHelp.Visibility = System.Windows.Visibility.Collapsed;
                 if ((ngCheckBoxStandard.CurrentObject.InlineInfo != null) && (ngCheckBoxStandard.CurrentObject.InlineInfo.Trim().Length > 0))
                 {
                     ngCheckBoxStandard.tbkInlineHelp.Visibility = System.Windows.Visibility.Visible;

@@ -77,7 +77,9 @@ namespace NGCompositeControls
                     ngrbObj.spnDisplayValue.ToolTip = null;
                 }
 
-                //Check if properties are present before showing them
+                //Check if properties are present before showing them; an earlier object's help is
+                //hidden first
+                ngrbObj.tbkInlineHelp.Visibility = Visibility.Collapsed;
                 if (ngrbObj.CurrentObject.InlineInfo != null)
                 {
                     if (ngrbObj.CurrentObject.InlineInfo.Trim().Length > 0)

@@ -20,9 +20,17 @@ namespace NGCompositeControls
         }
 
         /// <summary>
+        /// A new Text is checked as a resize is, since a fixed width raises no SizeChanged.
+        /// </summary>
+        static NGTextBlock()
+        {
+            TextProperty.OverrideMetadata(typeof(NGTextBlock), new FrameworkPropertyMetadata(
+                delegate(DependencyObject depObj, DependencyPropertyChangedEventArgs e) { (depObj as NGTextBlock).NGTextBlock_SizeChanged(depObj, null); }));
+        }
+
+        /// <summary>
         /// Shows the full text as tooltip while it does not fit and clears it otherwise. Widths are
-        /// compared rounded to two decimals. The check runs only on size changes, so setting Text
-        /// without a resize leaves the tooltip as it was.
+        /// compared rounded to two decimals. The check runs on size changes and on Text changes.
         /// </summary>
         void NGTextBlock_SizeChanged(object sender, SizeChangedEventArgs e)
         {

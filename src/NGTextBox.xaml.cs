@@ -77,7 +77,9 @@ namespace NGCompositeControls
                     ngtObj.txtDisplayValue.ToolTip = null;
                 }
 
-                //Check if properties are present before showing them
+                //Check if properties are present before showing them; an earlier object's help is
+                //hidden first
+                ngtObj.tbkInlineHelp.Visibility = Visibility.Collapsed;
                 if (ngtObj.CurrentObject.InlineInfo != null)
                 {
                     if (ngtObj.CurrentObject.InlineInfo.Trim().Length > 0)

@@ -61,9 +61,9 @@ namespace NGCompositeControls
         private UIElement CreateNGDisplayHeader(string DisplayValue)
         {
             NGDisplayHeader ctrl_DisplayHeader = new NGDisplayHeader(DisplayValue);
-            // Spaces are removed because a WPF Name cannot hold them: "Main Settings" gives
-            // "headMainSettings".
-            ctrl_DisplayHeader.Name = "head" + DisplayValue.Replace(" ","");
+            // Every character a WPF Name cannot hold, such as a space, hyphen or colon, is removed:
+            // "Main Settings: A-B" gives "headMainSettingsAB".
+            ctrl_DisplayHeader.Name = "head" + System.Text.RegularExpressions.Regex.Replace(DisplayValue, @"\W", "");
             return ctrl_DisplayHeader;
         }
 
