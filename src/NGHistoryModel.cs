@@ -38,6 +38,9 @@ namespace NGCompositeControls
                 // The index is set to Count-2, the item before the one just added. For example,
                 // after three adds it is 1.
                 this.CarrotIndex = this.HistoryStack.Count - 2;
+                // The index now sits as it does after an undo, so the next undo or redo reads it
+                // that way whatever was done before the change.
+                this.LastActionPerformed = GlobalEnumerations.HistoryLastAction.UNDO_ACTION;
                 return HistoryStack;
           
         }
@@ -92,7 +95,8 @@ namespace NGCompositeControls
         /// <returns>HistoryItem - next history event </returns>
         public HistoryItem RedoRequest()
         {
-            if (this.CarrotIndex >= this.HistoryStack.Count)
+            // After an undo the next item is two past the index, otherwise it is at the index.
+            if (this.CarrotIndex + (this.LastActionPerformed == GlobalEnumerations.HistoryLastAction.UNDO_ACTION ? 2 : 0) >= this.HistoryStack.Count)
             {
                 return null;
             }

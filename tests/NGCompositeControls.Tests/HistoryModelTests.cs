@@ -53,6 +53,31 @@ namespace NGCompositeControls.Tests
         }
 
         [Fact]
+        public void RedoStraightAfterANewChangeGivesNull()
+        {
+            HistoryModel history = new HistoryModel();
+            history.AddNewHistory(NewItem("1", "0"));
+            history.AddNewHistory(NewItem("2", "1"));
+
+            Assert.Null(history.RedoRequest());
+        }
+
+        [Fact]
+        public void UndoAfterARedoAndANewChangeReturnsTheItemBeforeTheChange()
+        {
+            HistoryModel history = new HistoryModel();
+            HistoryItem third = NewItem("3", "2");
+            history.AddNewHistory(NewItem("1", "0"));
+            history.AddNewHistory(NewItem("2", "1"));
+            history.AddNewHistory(third);
+            history.UndoRequest();
+            history.RedoRequest();
+            history.AddNewHistory(NewItem("4", "3"));
+
+            Assert.Same(third, history.UndoRequest());
+        }
+
+        [Fact]
         public void UndoPastTheOldestItemGivesNull()
         {
             HistoryModel history = new HistoryModel();
