@@ -16,7 +16,8 @@ namespace NGCompositeControls
     {
         /// <summary>
         /// Raised by the close buttons with tab index 1 or 2; the subscriber is expected to call
-        /// RemoveCableTab with that index to actually close it.
+        /// RemoveCableTab with that index to actually close it. With no subscriber a click only
+        /// selects the tab.
         /// </summary>
         public delegate void CloseCableTabDelegate(int index);
         public event CloseCableTabDelegate CloseCableTab;
@@ -302,7 +303,7 @@ namespace NGCompositeControls
         private void btnCloseTab2_Click(object sender, RoutedEventArgs e)
         {
             ucNGCustomTabControl.SelectedIndex = 1;
-            CloseCableTab(1);
+            if (CloseCableTab != null) { CloseCableTab(1); }
         }
 
         /// <summary>
@@ -346,7 +347,7 @@ namespace NGCompositeControls
         private void btnCloseTab3_Click(object sender, RoutedEventArgs e)
         {
             ucNGCustomTabControl.SelectedIndex = 2;
-            CloseCableTab(2);
+            if (CloseCableTab != null) { CloseCableTab(2); }
         }
 
         private void RemoveCableTab3()
