@@ -21,7 +21,7 @@ namespace NGCompositeControls
         public event SelectCableDelegate SelectCable;
         
         private string _GroupName = string.Empty;
-        private BitmapEffect _BitmapEffetcTemp;
+        private BitmapEffect _BitmapEffectTemp;
         private bool _IsMousePressed;
         private BitmapImage bi;
         private MemoryStream bitmapStream;
@@ -75,7 +75,7 @@ namespace NGCompositeControls
 
         private void imgCableImage_MouseLeave(object sender, MouseEventArgs e)
         {
-            if (_BitmapEffetcTemp != null) { imgCableImage.BitmapEffect = _BitmapEffetcTemp; }
+            if (_BitmapEffectTemp != null) { imgCableImage.BitmapEffect = _BitmapEffectTemp; }
             tbkCaption.Foreground = Brushes.Black;
         }
 
@@ -84,7 +84,7 @@ namespace NGCompositeControls
         /// </summary>
         private void imgCableImage_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _BitmapEffetcTemp = imgCableImage.BitmapEffect;
+            _BitmapEffectTemp = imgCableImage.BitmapEffect;
             imgCableImage.BitmapEffect = null;
             _IsMousePressed = true;
         }

@@ -22,10 +22,10 @@ namespace NGCompositeControls
             InitializeComponent();
 
             this.CurrentObject = CreatingObject;
-            this.MouseEnter += new MouseEventHandler(NGCheckBoxStandard_MouseEnter);
+            this.MouseEnter += new MouseEventHandler(NGCheckBoxExtended_MouseEnter);
         }
 
-        private void NGCheckBoxStandard_MouseEnter(object sender, MouseEventArgs e)
+        private void NGCheckBoxExtended_MouseEnter(object sender, MouseEventArgs e)
         {
         }
 
@@ -50,33 +50,33 @@ namespace NGCompositeControls
         /// </summary>
         private static void CurrentObjectPropertyChanged(DependencyObject depObj, DependencyPropertyChangedEventArgs e)
         {
-            NGCheckBoxExtended ngCheckBoxStandard = depObj as NGCheckBoxExtended;
-            if (ngCheckBoxStandard != null)
+            NGCheckBoxExtended ngCheckBoxExtended = depObj as NGCheckBoxExtended;
+            if (ngCheckBoxExtended != null)
             {
-                ngCheckBoxStandard.chkDisplayValue.IsChecked = ConvertToBoolean(ngCheckBoxStandard.CurrentObject.CurrentValue.Value);
-                if (ngCheckBoxStandard.CurrentObject.DefaultValue.Value == ngCheckBoxStandard.CurrentObject.CurrentValue.Value)
+                ngCheckBoxExtended.chkDisplayValue.IsChecked = ConvertToBoolean(ngCheckBoxExtended.CurrentObject.CurrentValue.Value);
+                if (ngCheckBoxExtended.CurrentObject.DefaultValue.Value == ngCheckBoxExtended.CurrentObject.CurrentValue.Value)
                 {
-                    ngCheckBoxStandard.tbkElementLabel.Text = ngCheckBoxStandard.CurrentObject.Title;
+                    ngCheckBoxExtended.tbkElementLabel.Text = ngCheckBoxExtended.CurrentObject.Title;
                 }
                 else
                 {
-                    ngCheckBoxStandard.tbkElementLabel.Text = ngCheckBoxStandard.CurrentObject.Title + " ^";
+                    ngCheckBoxExtended.tbkElementLabel.Text = ngCheckBoxExtended.CurrentObject.Title + " ^";
                 }
 
                 // Description must not be null here, because Trim is called on it without a check;
                 // an all-blank description clears the tooltip.
-                if (ngCheckBoxStandard.CurrentObject.Description.Trim().Length != 0)
-                    ngCheckBoxStandard.chkDisplayValue.ToolTip = ngCheckBoxStandard.CurrentObject.Description;
+                if (ngCheckBoxExtended.CurrentObject.Description.Trim().Length != 0)
+                    ngCheckBoxExtended.chkDisplayValue.ToolTip = ngCheckBoxExtended.CurrentObject.Description;
                 else
-                    ngCheckBoxStandard.chkDisplayValue.ToolTip = null;
+                    ngCheckBoxExtended.chkDisplayValue.ToolTip = null;
 
                 // Inline help is hidden first, so a later object without InlineInfo does not leave
                 // the earlier text visible.
-                ngCheckBoxStandard.tbkInlineHelp.Visibility = System.Windows.Visibility.Collapsed;
-                if ((ngCheckBoxStandard.CurrentObject.InlineInfo != null) && (ngCheckBoxStandard.CurrentObject.InlineInfo.Trim().Length > 0))
+                ngCheckBoxExtended.tbkInlineHelp.Visibility = System.Windows.Visibility.Collapsed;
+                if ((ngCheckBoxExtended.CurrentObject.InlineInfo != null) && (ngCheckBoxExtended.CurrentObject.InlineInfo.Trim().Length > 0))
                 {
-                    ngCheckBoxStandard.tbkInlineHelp.Visibility = System.Windows.Visibility.Visible;
-                    ngCheckBoxStandard.tbkInlineHelp.Text = ngCheckBoxStandard.CurrentObject.InlineInfo;
+                    ngCheckBoxExtended.tbkInlineHelp.Visibility = System.Windows.Visibility.Visible;
+                    ngCheckBoxExtended.tbkInlineHelp.Text = ngCheckBoxExtended.CurrentObject.InlineInfo;
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace NGCompositeControls
     // +==========================================================================+    
     public partial class NGCodeLengthBox : UserControl
     {
-        #region Member vaibles
+        #region Member variables
         
         /// <summary>
         /// -1 means the spinner bounds have not been captured yet; SetSelection records them once
@@ -32,7 +32,7 @@ namespace NGCompositeControls
         int _Length2;
         NGRangeBox _NGRangeBoxLength1;
         NGRangeBox _NGRangeBoxLength2;
-        #endregion Member vaibles
+        #endregion Member variables
 
         #region Constructor
 

@@ -12,10 +12,10 @@ namespace NGCompositeControls
     public class HistoryModel
     {
         /// <summary>
-        /// CarrotIndex points at the item the next undo returns. -1 means there is nothing to undo.
+        /// CaretIndex points at the item the next undo returns. -1 means there is nothing to undo.
         /// </summary>
         private List<HistoryItem> HistoryStack = new List<HistoryItem>();
-        private int CarrotIndex = -1;
+        private int CaretIndex = -1;
         public GlobalEnumerations.HistoryLastAction LastActionPerformed;
 
         #region CONSTRUCTOR
@@ -37,7 +37,7 @@ namespace NGCompositeControls
                 this.HistoryStack.Add(NewItem);
                 // The index is set to Count-2, the item before the one just added. For example,
                 // after three adds it is 1.
-                this.CarrotIndex = this.HistoryStack.Count - 2;
+                this.CaretIndex = this.HistoryStack.Count - 2;
                 // The index now sits as it does after an undo, so the next undo or redo reads it
                 // that way whatever was done before the change.
                 this.LastActionPerformed = GlobalEnumerations.HistoryLastAction.UNDO_ACTION;
@@ -51,23 +51,23 @@ namespace NGCompositeControls
         /// <returns>HistoryItem - The next arlier history item</returns>
         public HistoryItem UndoRequest()
         {
-            if (this.CarrotIndex < 0)
+            if (this.CaretIndex < 0)
             {
                 return null;
             }
-            //Adjust the CarrotIndex if the last action done was a redo action
+            //Adjust the CaretIndex if the last action done was a redo action
             if (this.LastActionPerformed == GlobalEnumerations.HistoryLastAction.REDO_ACTION)
             {
                 // After a redo the index sits two past the item last returned, so it moves back
                 // two to reach the one before it.
-                this.CarrotIndex = this.CarrotIndex - 2;
+                this.CaretIndex = this.CaretIndex - 2;
             }
             // Return the next earlier parameter history item
-            HistoryItem TempItem = this.HistoryStack[this.CarrotIndex];
-            this.CarrotIndex = this.CarrotIndex - 1;
-            TempItem.CanUndo = (this.CarrotIndex > -1);
-            // With CarrotIndex already reduced below Count, CanRedo is always true here.
-            TempItem.CanRedo = (this.CarrotIndex < this.HistoryStack.Count );
+            HistoryItem TempItem = this.HistoryStack[this.CaretIndex];
+            this.CaretIndex = this.CaretIndex - 1;
+            TempItem.CanUndo = (this.CaretIndex > -1);
+            // With CaretIndex already reduced below Count, CanRedo is always true here.
+            TempItem.CanRedo = (this.CaretIndex < this.HistoryStack.Count );
             this.LastActionPerformed = GlobalEnumerations.HistoryLastAction.UNDO_ACTION; 
             return TempItem;
             
@@ -77,11 +77,11 @@ namespace NGCompositeControls
         /// </summary>
         public void CleanHistoryCap()
         {
-            // Items after CarrotIndex are removed. i is stepped back after each RemoveAt so that
+            // Items after CaretIndex are removed. i is stepped back after each RemoveAt so that
             // the shifted element is not skipped.
             for (int i = 0; i < this.HistoryStack.Count; i++)
             {
-                if (i > this.CarrotIndex)
+                if (i > this.CaretIndex)
                 {
                     this.HistoryStack.RemoveAt(i);
                     i--;
@@ -96,21 +96,21 @@ namespace NGCompositeControls
         public HistoryItem RedoRequest()
         {
             // After an undo the next item is two past the index, otherwise it is at the index.
-            if (this.CarrotIndex + (this.LastActionPerformed == GlobalEnumerations.HistoryLastAction.UNDO_ACTION ? 2 : 0) >= this.HistoryStack.Count)
+            if (this.CaretIndex + (this.LastActionPerformed == GlobalEnumerations.HistoryLastAction.UNDO_ACTION ? 2 : 0) >= this.HistoryStack.Count)
             {
                 return null;
             }
-             //Adjust the CarrotIndex if the last action done was an undo action
+             //Adjust the CaretIndex if the last action done was an undo action
             if (this.LastActionPerformed == GlobalEnumerations.HistoryLastAction.UNDO_ACTION)
             {   
                 // After an undo the index sits one below the item last returned, so it moves
                 // forward two to reach the next one.
-                this.CarrotIndex = this.CarrotIndex  +2;
+                this.CaretIndex = this.CaretIndex  +2;
             }
-            HistoryItem TempItem = this.HistoryStack[this.CarrotIndex];
-            this.CarrotIndex = this.CarrotIndex + 1;
-            TempItem.CanUndo = (this.CarrotIndex > -1);
-            TempItem.CanRedo = (this.CarrotIndex < this.HistoryStack.Count);
+            HistoryItem TempItem = this.HistoryStack[this.CaretIndex];
+            this.CaretIndex = this.CaretIndex + 1;
+            TempItem.CanUndo = (this.CaretIndex > -1);
+            TempItem.CanRedo = (this.CaretIndex < this.HistoryStack.Count);
             this.LastActionPerformed = GlobalEnumerations.HistoryLastAction.REDO_ACTION;
             return TempItem;
         }

@@ -96,13 +96,13 @@ namespace NGCompositeControls
                 {
                     CurrentNGListBox.lstDisplayValues.ToolTip = null;
                 }
-                foreach (ParameterValue ParameterValues in CurrentNGListBox.CurrentObject.ParaValues.Values)
+                foreach (ParameterValue paraValue in CurrentNGListBox.CurrentObject.ParaValues.Values)
                 {
                     // The list holds ParameterValue objects themselves rather than captions as in
                     // NGComboBox, so what each row shows depends on ParameterValue's text form.
-                    CurrentNGListBox.lstDisplayValues.Items.Add(ParameterValues);
+                    CurrentNGListBox.lstDisplayValues.Items.Add(paraValue);
                     // If several values match, the last match becomes the selection.
-                    if (CurrentNGListBox.CurrentObject.CurrentValue.Value == ParameterValues.Value)
+                    if (CurrentNGListBox.CurrentObject.CurrentValue.Value == paraValue.Value)
                     {
                         CurrentNGListBox.lstDisplayValues.SelectedIndex = loopcount;
                     }

@@ -109,7 +109,7 @@ namespace NGCompositeControls
             set { criticalPoint = value; }
         }
 
-        private void IndicateCriticalSate()
+        private void IndicateCriticalState()
         {
             this.progbar.Foreground = Brushes.Red;
         }

@@ -109,11 +109,11 @@ namespace NGCompositeControls
                 return;
             }
 
-            string OldVaule = CurrentObject.CurrentValue.Value;
+            string OldValue = CurrentObject.CurrentValue.Value;
 
             // The event is raised before the label refresh so that handlers can update
             // CurrentValue before the " ^" marker is recomputed.
-            RaiseDynamicRoutedEvent(OldVaule, Value.ToString());
+            RaiseDynamicRoutedEvent(OldValue, Value.ToString());
 
            if (CurrentObject.DefaultValue.Value == CurrentObject.CurrentValue.Value)
                 {

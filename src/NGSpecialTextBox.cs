@@ -8,7 +8,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Documents;
 
-using globalEnums = NGSolutionGlobals;
 
 namespace NGCompositeControls
 {
@@ -72,7 +71,7 @@ namespace NGCompositeControls
         /// The last value given through RawData or Text. UpdateDisplay rebuilds the document from
         /// it, not from what has been typed since.
         /// </summary>
-        private string _RowData = string.Empty;
+        private string _RawData = string.Empty;
 
         private Brush _ADFTagFillColorBrush = new SolidColorBrush(Color.FromRgb(162, 208, 68));
         private Brush _ADFTagBorderColorBrush = new SolidColorBrush(Color.FromRgb(151, 198, 56));
@@ -332,7 +331,7 @@ namespace NGCompositeControls
             NGSpecialTextBox stb = sender as NGSpecialTextBox;
             TextPointer tp = null;
             string data = String.Empty;
-            bool specialStringReconized = false;
+            bool specialStringRecognized = false;
             bool croppedByNullTerminator = false;
             if (stb == null || stb.IsReadOnly == true)
                 return;
@@ -350,7 +349,7 @@ namespace NGCompositeControls
                 stb.Selection.Text = "";
 
             data = iData.GetData(DataFormats.Text).ToString();
-            specialStringReconized = IsSpecialString(data);
+            specialStringRecognized = IsSpecialString(data);
             // Both tests compare against the shared copy as it was before the branch below may
             // overwrite it.
             croppedByNullTerminator = IsCroppedByNullTerminator(data, _NGSpecialClipboard);
@@ -358,10 +357,10 @@ namespace NGCompositeControls
             // Characters go in one by one when the text has control characters, when it is the
             // part before a NUL of the shared copy, or when it equals the shared copy. Any other
             // text is inserted as plain text.
-            if ((specialStringReconized || croppedByNullTerminator) || (_NGSpecialClipboard.Length > 0 && _NGSpecialClipboard.Equals(data)))
+            if ((specialStringRecognized || croppedByNullTerminator) || (_NGSpecialClipboard.Length > 0 && _NGSpecialClipboard.Equals(data)))
             {
                 //copied content
-                if (stb.RawData.Length == 0 && !specialStringReconized && !croppedByNullTerminator)
+                if (stb.RawData.Length == 0 && !specialStringRecognized && !croppedByNullTerminator)
                 {
                     // Reached only for an empty box and an exact match. The value replaces RawData
                     // whole, cut to MaxLength. Example: MaxLength 4 and copy "AB\tCD" give
@@ -375,7 +374,7 @@ namespace NGCompositeControls
                 {
                     // Outside text with control characters becomes the new source. When cropped,
                     // the shared copy is kept, so the characters after the NUL come back.
-                    if(specialStringReconized && !croppedByNullTerminator)
+                    if(specialStringRecognized && !croppedByNullTerminator)
                     {
                         _NGSpecialClipboard = data;
                     }
@@ -494,7 +493,7 @@ namespace NGCompositeControls
         /// </summary>
         private void GetKeyData(char c,out string caption, out string tip)
         {
-            foreach (globalEnums.ADFActionValue s in _SpecialKeys)
+            foreach (NGSolutionGlobals.ADFActionValue s in _SpecialKeys)
             {
                 if (s.Value == c)
                 {
@@ -510,7 +509,7 @@ namespace NGCompositeControls
         }
 
         /// <summary>
-        /// Rebuilds the paragraph from _RowData. Characters 0x00–0x20 and 0x7F–0xFF become tags or
+        /// Rebuilds the paragraph from _RawData. Characters 0x00–0x20 and 0x7F–0xFF become tags or
         /// bars, and each stretch of other characters becomes one Run.
         /// </summary>
         private void UpdateDisplay()
@@ -526,7 +525,7 @@ namespace NGCompositeControls
             _Content.Inlines.Clear();
 
             //Generate the string
-            foreach(char c in _RowData)
+            foreach(char c in _RawData)
             {
                 // Characters above 0xFF stay as text.
                 if ((c >= '\x0000' && c <= '\x0020') || (c >= '\x007F' && c <= '\x00FF'))
@@ -543,7 +542,7 @@ namespace NGCompositeControls
                     }
 
 
-                    if (DisplayMode == globalEnums.GlobalEnumerations.SpecialCharacterViewMode.Tags)
+                    if (DisplayMode == NGSolutionGlobals.GlobalEnumerations.SpecialCharacterViewMode.Tags)
                     {
                         GetKeyData(c, out caption, out tip);
                         
@@ -734,14 +733,14 @@ namespace NGCompositeControls
             set { SetValue(PageWidthProperty, value); }
         }
 
-        public globalEnums.GlobalEnumerations.SpecialCharacterViewMode DisplayMode
+        public NGSolutionGlobals.GlobalEnumerations.SpecialCharacterViewMode DisplayMode
         {
-            get { return ((globalEnums.GlobalEnumerations.SpecialCharacterViewMode)GetValue(DisplayModeProperty)); }
+            get { return ((NGSolutionGlobals.GlobalEnumerations.SpecialCharacterViewMode)GetValue(DisplayModeProperty)); }
             set { SetValue(DisplayModeProperty, value); }
         }
 
         /// <summary>
-        /// Rebuilds from _RowData, the last value set, not from the current document content.
+        /// Rebuilds from _RawData, the last value set, not from the current document content.
         /// </summary>
         private static void DisplayModePropertyChanged(DependencyObject depObj, DependencyPropertyChangedEventArgs e)
         {
@@ -775,7 +774,7 @@ namespace NGCompositeControls
             // Built from the document on each read, so it includes typed and pasted changes.
             get { return ExtractByteString(); }
             set {
-                _RowData = value;
+                _RawData = value;
                 UpdateDisplay();
             }
         }

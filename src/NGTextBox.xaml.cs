@@ -130,9 +130,9 @@ namespace NGCompositeControls
                 
                 if (m.Success)
                 {
-                    string OldVaule = this.CurrentObject.CurrentValue.Value;
+                    string OldValue = this.CurrentObject.CurrentValue.Value;
                     
-                        this.RaiseDynamicRoutedEvent(OldVaule, this.txtDisplayValue.Text);
+                        this.RaiseDynamicRoutedEvent(OldValue, this.txtDisplayValue.Text);
                         this.txtDisplayValue.FontWeight = FontWeights.Normal;
                         this.tbkInlineHelp.Foreground = new SolidColorBrush(Colors.Black);
                         this.tbkInlineHelp.FontWeight = FontWeights.Normal;
@@ -143,13 +143,13 @@ namespace NGCompositeControls
                 {
                     // Restoring Text fires TextChanged again with the old value. The caret moves
                     // back one place to sit where it was before the rejected character was typed.
-                    int CarotPosition = ((TextBox)sender).CaretIndex;
+                    int CaretPosition = ((TextBox)sender).CaretIndex;
                     ((TextBox)sender).Text = this.CurrentObject.CurrentValue.Value;
-                    if (CarotPosition > 0)
+                    if (CaretPosition > 0)
                     {
-                        CarotPosition--;
+                        CaretPosition--;
                     }
-                    ((TextBox)sender).CaretIndex = CarotPosition;
+                    ((TextBox)sender).CaretIndex = CaretPosition;
                     this.tbkInlineHelp.Foreground = new SolidColorBrush(Colors.Red);
                     this.tbkInlineHelp.FontWeight = FontWeights.Bold;
                 }

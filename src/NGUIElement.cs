@@ -194,7 +194,7 @@ namespace NGCompositeControls
         {
         }
 
-        private void BuildElmentEventBubbles(UIElement GeneratedElement)
+        private void BuildElementEventBubbles(UIElement GeneratedElement)
         {
         }
 
