@@ -68,12 +68,12 @@ namespace NGCompositeControls
         /// </summary>
         private bool IsLoaded(string title)
         {
-            if ((string)txtCable2Header.Text == title)
+            if (txtCable2Header.Text == title)
             {
                 (ucNGCustomTabControl.Items[1] as TabItem).IsSelected = true;
                 return true;
             }
-            else if ((string)txtCable3Header.Text == title)
+            else if (txtCable3Header.Text == title)
             {
                 (ucNGCustomTabControl.Items[2] as TabItem).IsSelected = true;
                 return true;
@@ -252,7 +252,7 @@ namespace NGCompositeControls
             _DOMScannerObj.ConfiguredCables[1] = groupname2;
             _DOMScannerObj.ConfiguredCables[2] = groupname;
             txtCable2Header.ToolTip = title2;
-            txtCable3Header.ToolTip = title; ;
+            txtCable3Header.ToolTip = title;
             if (chkSetAsDefaultState)
             {
                 chkSetAsDefault1.IsChecked = true;

@@ -183,7 +183,6 @@ namespace NGCompositeControls
                 //Is it a paramter group
                 if (item.ItemType == GlobalEnumerations.NGItemTypes.ParameterGroup)
                 {
-                    elementObj = new UIElement();
                     //Elements can be layed out horizontally or vertically
                     //Create a stackpanel to contain elements
 
@@ -302,11 +301,8 @@ namespace NGCompositeControls
 
                                 // Each child group becomes one cable tab with its name, title and
                                 // picture; non-group children are skipped.
-                                container.AddCable((treeItem.Item as ParameterGroup).Name, (treeItem.Item as ParameterGroup).Title, (treeItem.Item as ParameterGroup).Picture, innerContainer); ;
+                                container.AddCable((treeItem.Item as ParameterGroup).Name, (treeItem.Item as ParameterGroup).Title, (treeItem.Item as ParameterGroup).Picture, innerContainer);
                             }
-                            // Dropped so a skipped non-group item leaves no leftover panel
-                            // referenced between passes.
-                            innerContainer = null;
                         }
                     }
                 }
@@ -393,9 +389,7 @@ namespace NGCompositeControls
         {
             // The control is looked up from the parameter's own UIType by CreateConfigControl; the
             // casts below assume that mapping matches the UIType strings checked here.
-            UIElement elementObj = new UIElement();
-
-            elementObj = (_UIElementsObj.CreateConfigControl(parameter.Item as Parameter));
+            UIElement elementObj = _UIElementsObj.CreateConfigControl(parameter.Item as Parameter);
             elementObj.Visibility = Visibility.Visible;
             container.Children.Add(elementObj);
             // Adding to the dictionary throws if the same parameter ID appears twice anywhere in
@@ -414,8 +408,6 @@ namespace NGCompositeControls
                 if (paraValue.DependentGroup != null)
                 {
                     //There are items that need to be created
-                    UIElement rightSideObj = new UIElement();
-
                     leftRightContainer = new StackPanel();
                     leftRightContainer.VerticalAlignment = VerticalAlignment.Stretch;
                     leftRightContainer.HorizontalAlignment = HorizontalAlignment.Stretch;
@@ -478,11 +470,9 @@ namespace NGCompositeControls
                     // skip them.
                     if (group.Items[count].ItemType == GlobalEnumerations.NGItemTypes.Parameter && (group.Items[count].Item as Parameter).UIType.ToUpper().Equals("RANGE"))
                     {
-                        UIElement range = new UIElement();
-                        range = (_UIElementsObj.CreateConfigControl(group.Items[count].Item as Parameter));
+                        UIElement range = _UIElementsObj.CreateConfigControl(group.Items[count].Item as Parameter);
                         range.Visibility = Visibility.Visible;
                         codeLength.SetLength1Control(range, count);
-                        range = null;
                     }
                 }
             }

@@ -55,9 +55,6 @@ namespace NGCompositeControls
             // The header is placed first in the supplied panel, so the caller's panel is changed.
             controls.Children.Insert(0, header);
             this.spVisualComboBoxItems.Children.Add(controls);
-
-
-            cbItem = null;
         }
 
         /// <summary>

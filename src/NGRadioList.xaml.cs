@@ -93,7 +93,7 @@ namespace NGCompositeControls
 
         public static readonly DependencyProperty SelectedIndexProperty =
            DependencyProperty.Register("SelectedIndex", typeof(int), typeof(NGRadioList),
-           new FrameworkPropertyMetadata((int)-1, FrameworkPropertyMetadataOptions.None, new PropertyChangedCallback(SelectedIndexPropertyChanged)));
+           new FrameworkPropertyMetadata(-1, FrameworkPropertyMetadataOptions.None, new PropertyChangedCallback(SelectedIndexPropertyChanged)));
 
         /// <summary>
         /// Nothing runs here. SelectedIndex changes only record the index.

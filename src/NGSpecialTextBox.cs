@@ -207,14 +207,14 @@ namespace NGCompositeControls
                         }
                         else
                         { //Replace the \r\n with ""
-                            return string.Copy(rtb.Selection.Text).Replace("\r\n", "");
+                            return rtb.Selection.Text.Replace("\r\n", "");
                         }                            
                     }
 
                     // Starts from the plain selection text, where each tag reads as a space. Each
                     // fully selected tag is then written over its own space, found by the length
                     // of the selected text before the tag.
-                    strMessage = string.Copy(rtb.Selection.Text).Replace("\r\n", "");
+                    strMessage = rtb.Selection.Text.Replace("\r\n", "");
             
                     //Check for all the Inlines
                     foreach (var inline in paragraph.Inlines)
@@ -593,7 +593,7 @@ namespace NGCompositeControls
         {
             Border b = new Border();
             b.BorderBrush = linecolor;
-            b.Background = (SolidColorBrush)Brushes.White;
+            b.Background = Brushes.White;
             b.BorderThickness = new Thickness(1, 1, 1, 1);
             b.CornerRadius = new CornerRadius(2, 2, 2, 2);
             b.Margin = new Thickness(2, 0, 2, 0);
@@ -616,7 +616,7 @@ namespace NGCompositeControls
         private Border CreateVerticalPipe(char c, string description, string tip)
         {
             Border b = new Border();
-            b.Background = (SolidColorBrush)Brushes.Transparent; ;
+            b.Background = Brushes.Transparent;
             b.Margin = new Thickness(2, 0, 2, 0);
             b.Padding = new Thickness(0, 0, 0, 0);
 
@@ -626,7 +626,7 @@ namespace NGCompositeControls
             t.Tag = c;
             t.ToolTip = tip;
             t.FontSize = 11;
-            t.Background = (SolidColorBrush)Brushes.Transparent; ;
+            t.Background = Brushes.Transparent;
 
             b.Child = t;
             return b;

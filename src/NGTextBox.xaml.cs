@@ -30,12 +30,12 @@ namespace NGCompositeControls
 
         void NGTextBox_Loaded(object sender, RoutedEventArgs e)
         {
-            // The pattern sits in ParaValues under the FileNameValidationRegex enum name as its
+            // The pattern sits in ParaValues under the name FileNameValidationRegex as its
             // key.
-            if (this.CurrentObject.ParaValues.ContainsKey(NGSolutionGlobals.GlobalEnumerations.FileNameValidationRegex.ToString()))
+            if (this.CurrentObject.ParaValues.ContainsKey(NGSolutionGlobals.GlobalEnumerations.FileNameValidationRegex))
             {
                 this.IsValidated = true;
-                this.RegString = this.CurrentObject.ParaValues[NGSolutionGlobals.GlobalEnumerations.FileNameValidationRegex.ToString()].Value;
+                this.RegString = this.CurrentObject.ParaValues[NGSolutionGlobals.GlobalEnumerations.FileNameValidationRegex].Value;
             }
         }
 

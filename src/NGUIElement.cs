@@ -121,8 +121,7 @@ namespace NGCompositeControls
         /// </summary>
         public UIElement CreateConfigControl(NGSolutionGlobals.Parameter parameter)
         {
-            // Every branch below assigns a control, so this placeholder is never returned.
-            UIElement CurrentElement = new UIElement();
+            UIElement CurrentElement;
 
             switch (parameter.UIType.ToUpper())
             {
@@ -207,7 +206,7 @@ namespace NGCompositeControls
         /// </summary>
         public UIElement CreateGroupContainer(ParameterGroup group, StackPanel controls)
         {
-            UIElement ctrl_Group = new UIElement();
+            UIElement ctrl_Group;
 
             switch (group.UIType.ToUpper())
             {

@@ -36,7 +36,7 @@ namespace NGCompositeControls
         {
             if (comDisplayValues.Items.Count == 0)
             {
-                comDisplayValues.Items.Add(tbkElementLabel.Text.ToString());
+                comDisplayValues.Items.Add(tbkElementLabel.Text);
                 comDisplayValues.SelectedIndex = 0;
             }
 
